@@ -317,9 +317,8 @@ namespace eDocPluginSplitBarcode
 
             if (!string.IsNullOrEmpty(Chain))
             {
-                // This subkey is spelled "SpitBarcode", unlike the "SplitBarcode" key
-                // FillConfigParams reads, so the value written here is not the one read there.
-                using (RegistryKey key = Registry.CurrentUser.CreateSubKey("SOFTWARE\\GalviVel\\eDocPrintPro\\SpitBarcode"))
+                // The same key that FillConfigParams and Main read the chain's profile from.
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey("SOFTWARE\\GalviVel\\eDocPrintPro\\SplitBarcode"))
                 {
                     //文字列の書き込み
                     key.SetValue(Chain, profilesControl1.GetCurrentProfile());

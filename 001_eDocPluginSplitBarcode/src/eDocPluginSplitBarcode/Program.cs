@@ -664,9 +664,9 @@ namespace eDocPluginSplitBarcode
                         string ext = Path.GetExtension(inFile).ToLower();
                         if (ext == ".pdf")
                         {
-                            // Opening the target with FileMode.Create and then appending only the
-                            // new pages makes the result hold just the appended pages.
-                            PdfDocument resultDocument = new PdfDocument(outFile, FileMode.Create, new PdfFormat("1.6", true, true));
+                            // The existing target is opened and the new pages are added after its
+                            // own pages.
+                            PdfDocument resultDocument = new PdfDocument(outFile, FileMode.Open, new PdfFormat("1.6", true, true));
                             PdfDocument appendDocument = new PdfDocument(inFile, true);
                             resultDocument.Pages.AddRange(appendDocument.Pages.ToArray());
                             appendDocument.Dispose();
