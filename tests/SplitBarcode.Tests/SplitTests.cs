@@ -82,7 +82,7 @@ namespace SplitBarcode.Tests
         {
             string dir = NewFolder();
             string template = SaveTemplate(dir, "<format>csv</format>");
-            string printer = NewPrinter(SaveProfile(Path.Combine(dir, "out"), Path.Combine(dir, "data"), template));
+            string printer = NewPrinter(SaveProfile(Path.Combine(dir, "out", "%barcode%"), Path.Combine(dir, "data"), template));
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(MyUtils.regPath + "\\" + MyUtils.GetPrinterAltName(printer)))
                 key.SetValue("zip-outfiles", 1);
             MakePdf(Path.Combine(dir, "in.pdf"), false, "A-1", "B-2");

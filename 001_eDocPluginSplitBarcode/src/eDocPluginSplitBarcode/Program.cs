@@ -466,8 +466,8 @@ namespace eDocPluginSplitBarcode
 
                     if (configParams.bZipOutFiles)
                     {
-                        // The zip is placed next to the output path and holds only the top-level
-                        // files of both temp folders, stored flat without folders.
+                        // The zip is placed next to the output path and holds the files of both
+                        // temp folders, subfolders included, stored flat without folders.
                         string outZipFile = Path.GetFileNameWithoutExtension(output) + ".zip";
 
                         string outZipPath = Path.Combine(Path.GetDirectoryName(output), outZipFile);
@@ -476,12 +476,12 @@ namespace eDocPluginSplitBarcode
                         {
                             using (ZipFile z = new ZipFile())
                             {
-                                var files = Directory.GetFiles(_tempSplitOutFolder);
+                                var files = Directory.GetFiles(_tempSplitOutFolder, "*.*", SearchOption.AllDirectories);
                                 foreach (string fn in files)
                                 {
                                     z.AddFile(fn, "");
                                 }
-                                files = Directory.GetFiles(_tempSplitDataFolder);
+                                files = Directory.GetFiles(_tempSplitDataFolder, "*.*", SearchOption.AllDirectories);
                                 foreach (string fn in files)
                                 {
                                     z.AddFile(fn, "");
