@@ -39,9 +39,9 @@ namespace PDFCompress
         public bool CompressContentStreams { get; set; } = true;
         public PdfFlateEncodeMode FlateMode { get; set; } = PdfFlateEncodeMode.BestCompression;
 
-        internal static string ProfilePath(string folder, string name)
+        private string ProfilePath(string name)
         {
-            return Path.Combine(folder, name + ".ppc");
+            return Path.Combine(ProfilesFolder, name + ".ppc");
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace PDFCompress
         {
             CompressContentStreams = true;
             FlateMode = PdfFlateEncodeMode.BestCompression;
-            string path = ProfilePath(ProfilesFolder, name);
+            string path = ProfilePath(name);
             if (name == "<default>" || name == "<Standard>" || !File.Exists(path))
                 return;
             XElement root = XDocument.Load(path).Root;
@@ -64,7 +64,7 @@ namespace PDFCompress
             Directory.CreateDirectory(ProfilesFolder);
             new XElement("pdf-compressor",
                 new XElement("compress-content-streams", CompressContentStreams),
-                new XElement("flate-mode", FlateMode)).Save(ProfilePath(ProfilesFolder, name));
+                new XElement("flate-mode", FlateMode)).Save(ProfilePath(name));
         }
 
         /// <summary>

@@ -12,12 +12,12 @@ namespace SplitBarcode.Tests
     [Collection("plug-in")]
     public class ConfigTests
     {
-        private static FConfig ShowConfig(string printer, string chain, bool isConfig = true)
+        private static FConfig ShowConfig(string printer, string chain)
         {
             SetPrinter(printer);
             ConfigParams configParams = new ConfigParams();
             configParams.LoadReg();
-            FConfig form = new FConfig(new NoOwner(), configParams, isConfig, chain);
+            FConfig form = new FConfig(new NoOwner(), configParams, true, chain);
             form.Show();
             return form;
         }
