@@ -1,7 +1,9 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading;
 using System.Xml;
 using eDocPluginSplitBarcode;
 using SBCComponent;
@@ -50,6 +52,9 @@ namespace SplitBarcode.Tests
         public void ElementRW_ReadsBackWhatItWroteAndDefaultsWhatDoesNotParse()
         {
             StringBuilder xml = new StringBuilder();
+            // A locale whose date separator is no slash.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             using (XmlWriter writer = ElementRW.CreateWriter(xml, true))
             using (ElementRW rw = new ElementRW(writer, "settings"))
             {
@@ -62,6 +67,7 @@ namespace SplitBarcode.Tests
                 rw.WriteRectangle("rect", new RectangleF(1.5f, 2, 30, 40.25f));
                 rw.WriteString("bad", "x,y");
             }
+            Thread.CurrentThread.CurrentCulture = culture;
             XmlDocument document = new XmlDocument();
             document.LoadXml(xml.ToString());
             ElementRW read = new ElementRW(document.DocumentElement);

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using ClosedXML.Excel;
 using Ionic.Zip;
 using Microsoft.Win32;
@@ -75,6 +77,11 @@ namespace SplitBarcode.Tests
             Assert.Equal(4, PageCount(Path.Combine(dir, "append", "A-1.pdf")));
             Assert.Equal(2, PageCount(Path.Combine(dir, "append", "B-2.pdf")));
             Assert.Contains(Path.Combine(dir, "append", "B-2.pdf") + "</document>", File.ReadAllText(Path.Combine(dir, "append", "Doc.xml")));
+
+            // A target folder that cannot be made (here a file stands in its way) is an error, not a success.
+            MethodInfo copyFile = typeof(FConfig).Assembly.GetType("eDocPluginSplitBarcode.Program").GetMethod("CopyFile", BindingFlags.NonPublic | BindingFlags.Static);
+            string message = (string)copyFile.Invoke(null, new object[] { input, Path.Combine(input, "sub", "A-1.pdf"), 1, ".csv", false, false, new List<CorrectedOutNames>() });
+            Assert.Equal("Cannot create folder " + Path.Combine(input, "sub"), message);
         }
 
         [Fact]

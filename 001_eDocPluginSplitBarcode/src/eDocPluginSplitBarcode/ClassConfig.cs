@@ -361,7 +361,7 @@ namespace eDocPluginSplitBarcode
 
 		public void WriteDate(string colName, DateTime dt)
 		{
-			writer.WriteElementString(colName, dt.ToString("yyyy/MM/dd"));
+			writer.WriteElementString(colName, dt.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture));
 		}
 
 		public void WritePoint(string colName, PointF p)

@@ -199,7 +199,7 @@ namespace eDocPluginSplitBarcode
                     if (!string.IsNullOrWhiteSpace(p.CompressProfile))
                         cmbPDFCompressProfiles.SelectedItem = p.CompressProfile;
                     else
-                        cmbPDFCompressProfiles.SelectedItem = "default";
+                        cmbPDFCompressProfiles.SelectedItem = GetDefaultCompressProfile();
                 }
             }
             else

@@ -11,7 +11,7 @@ namespace eDocPluginSplitBarcode
         public static string regPath = "SOFTWARE\\May Computer\\eDocPrintPro\\SplitBarcode";
         public static string argPrinter = "";
         public static string argPrinterAlt = "";
-        public static char[] invalidProfileChars = Path.GetInvalidPathChars();
+        public static char[] invalidProfileChars = Path.GetInvalidFileNameChars();
 
         public static string GetPrinterAltName(string printerName)
         {
@@ -145,7 +145,7 @@ namespace eDocPluginSplitBarcode
                 {
                     Directory.CreateDirectory(esfFolder);
                 }
-                esfFolder = esfFolder + "\\" + printer;
+                esfFolder = esfFolder + "\\" + GetPrinterAltName(printer);
                 if (!Directory.Exists(esfFolder))
                 {
                     Directory.CreateDirectory(esfFolder);
@@ -153,6 +153,8 @@ namespace eDocPluginSplitBarcode
             }
             catch
             {
+                // Callers get no folder when one could not be created.
+                esfFolder = "";
             }
 
             return esfFolder;

@@ -442,12 +442,12 @@ namespace eDocPluginSplitBarcode
                             }
 
                             var datafiles = Directory.GetFiles(_tempSplitDataFolder, "*.*", SearchOption.AllDirectories);
-                            foreach (var item in pdffiles)
+                            foreach (var item in datafiles)
                             {
                                 string msgerror = "";
-                                // The extension list has no leading dot, while GetExtension
-                                // returns one, so this check compares "pdf" with ".pdf".
-                                if (allowedExts.Contains(Path.GetExtension(item)))
+                                // The extension list has no leading dot, so it is dropped from the
+                                // file's extension before the check.
+                                if (allowedExts.Contains(Path.GetExtension(item).TrimStart('.').ToLower()))
                                 {
                                     if (!CompressPdfFile(item, compress_profile, ref msgerror))
                                         throw new Exception("Signature error: " + msgerror);
@@ -626,12 +626,13 @@ namespace eDocPluginSplitBarcode
         /// action 0 keeps both files by adding "(n)" to the name, 1 overwrites, 2 appends PDF
         /// pages, CSV lines or XLSX rows to an existing target. Any other value copies nothing but
         /// still records the name pair. If the target folder cannot be created, nothing is copied
-        /// and an empty string is returned, which callers read as success.
+        /// and the error text is returned; a target with no folder at all is skipped with an empty
+        /// string.
         /// </summary>
         private static string CopyFile(string inFile, string outFile, int action, string csvExt, bool csvHeader, bool xlsxHeader, ref List<CorrectedOutNames> list)
         {
             if (!CreateDirectoryForFile(outFile, false))
-                return "";
+                return string.IsNullOrWhiteSpace(Path.GetDirectoryName(outFile)) ? "" : "Cannot create folder " + Path.GetDirectoryName(outFile);
 
             if (action == 0 && File.Exists(outFile))
             {
@@ -666,12 +667,12 @@ namespace eDocPluginSplitBarcode
                         {
                             // The existing target is opened and the new pages are added after its
                             // own pages.
-                            PdfDocument resultDocument = new PdfDocument(outFile, FileMode.Open, new PdfFormat("1.6", true, true));
-                            PdfDocument appendDocument = new PdfDocument(inFile, true);
-                            resultDocument.Pages.AddRange(appendDocument.Pages.ToArray());
-                            appendDocument.Dispose();
-                            resultDocument.SaveChanges();
-                            resultDocument.Dispose();
+                            using (PdfDocument resultDocument = new PdfDocument(outFile, FileMode.Open, new PdfFormat("1.6", true, true)))
+                            using (PdfDocument appendDocument = new PdfDocument(inFile, true))
+                            {
+                                resultDocument.Pages.AddRange(appendDocument.Pages.ToArray());
+                                resultDocument.SaveChanges();
+                            }
                         }
                         else if (ext == ".csv" || ext == csvExt)
                         {
@@ -723,7 +724,7 @@ namespace eDocPluginSplitBarcode
                                 // Shifts the range start from A1 to A2 so the header row is not
                                 // copied again. This only applies when the range address starts at
                                 // A1.
-                                range = ws.Cells.CreateRange(range.Address.Replace("A1", "A2"));
+                                range = ws.Cells.CreateRange(range.Address.StartsWith("A1:") ? "A2" + range.Address.Substring(2) : range.Address);
                             }
 
                             wsResult.Cells.CreateRange(rowCount, range.FirstColumn, range.RowCount, range.ColumnCount).Copy(range);
