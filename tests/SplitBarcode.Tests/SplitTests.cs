@@ -1,7 +1,5 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using ClosedXML.Excel;
 using Ionic.Zip;
 using Microsoft.Win32;
@@ -79,9 +77,7 @@ namespace SplitBarcode.Tests
             Assert.Contains(Path.Combine(dir, "append", "B-2.pdf") + "</document>", File.ReadAllText(Path.Combine(dir, "append", "Doc.xml")));
 
             // A target folder that cannot be made (here a file stands in its way) is an error, not a success.
-            MethodInfo copyFile = typeof(FConfig).Assembly.GetType("eDocPluginSplitBarcode.Program").GetMethod("CopyFile", BindingFlags.NonPublic | BindingFlags.Static);
-            string message = (string)copyFile.Invoke(null, new object[] { input, Path.Combine(input, "sub", "A-1.pdf"), 1, ".csv", false, false, new List<CorrectedOutNames>() });
-            Assert.Equal("Cannot create folder " + Path.Combine(input, "sub"), message);
+            Assert.Equal("Cannot create folder " + Path.Combine(input, "sub"), CopyFile(input, Path.Combine(input, "sub", "A-1.pdf")));
         }
 
         [Fact]

@@ -80,6 +80,14 @@ namespace SplitBarcode.Tests
             return (string)program.GetMethod("SplitPDF", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { pdf, output, ConfigParams });
         }
 
+        /// <summary>
+        /// CopyFile in overwrite mode, as CopyOutFiles calls it for one part.
+        /// </summary>
+        public static string CopyFile(string inFile, string outFile)
+        {
+            return (string)program.GetMethod("CopyFile", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { inFile, outFile, 1, ".csv", false, false, new List<CorrectedOutNames>() });
+        }
+
         public static string SaveProfile(string outFolder, string dataFolder, string template = "", Dictionary<string, string> applicationData = null)
         {
             SBCProcessor.ProfilesFolder = ProfilesFolder;
