@@ -66,7 +66,7 @@ namespace eDocPluginSplitBarcode
             bool install = false;
             bool uninstall = false;
 
-            IntPtr parentHWnd = (IntPtr)0;
+            IntPtr parentHWnd = IntPtr.Zero;
             string language = "";
 
             CreateProfile();
@@ -591,7 +591,7 @@ namespace eDocPluginSplitBarcode
                         }
                     }
                     else
-                        return true; ;
+                        return true;
                 }
                 else
                     return trueIfExists;
@@ -1049,14 +1049,14 @@ namespace eDocPluginSplitBarcode
                         // The values are expected as DWORD. Any other type leaves the flag off. A
                         // missing key throws on rk and is caught, so both flags stay at their
                         // earlier values.
-                        n = (int)rk.GetValue("allow-select-profile", (int)0);
+                        n = (int)rk.GetValue("allow-select-profile", 0);
                     }
                     catch { }
                     bAllowSelectProfile = n != 0;
                     n = 0;
                     try
                     {
-                        n = (int)rk.GetValue("zip-outfiles", (int)0);
+                        n = (int)rk.GetValue("zip-outfiles", 0);
                     }
                     catch { }
                     bZipOutFiles = n != 0;
