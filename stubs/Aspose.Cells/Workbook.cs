@@ -142,21 +142,6 @@ namespace Aspose.Cells
         {
             return new Range(sheet.Range(address));
         }
-
-        public Cell this[int row, int column]
-        {
-            get { return new Cell(sheet.Cell(row + 1, column + 1)); }
-        }
-    }
-
-    public class Cell
-    {
-        internal IXLCell XLCell { get; }
-
-        internal Cell(IXLCell cell)
-        {
-            XLCell = cell;
-        }
     }
 
     public class Range
@@ -202,12 +187,6 @@ namespace Aspose.Cells
         }
     }
 
-    public struct CellArea
-    {
-        public int StartRow;
-        public int StartColumn;
-    }
-
     public class HyperlinkCollection
     {
         private readonly IXLWorksheet sheet;
@@ -235,11 +214,6 @@ namespace Aspose.Cells
         internal Hyperlink(XLHyperlink link)
         {
             this.link = link;
-        }
-
-        public CellArea Area
-        {
-            get { return new CellArea { StartRow = link.Cell.Address.RowNumber - 1, StartColumn = link.Cell.Address.ColumnNumber - 1 }; }
         }
 
         /// <summary>

@@ -804,8 +804,6 @@ namespace eDocPluginSplitBarcode
                         for (int j = 0; j < count; j++)
                         {
                             Aspose.Cells.Hyperlink link = ws.Hyperlinks[j];
-                            Aspose.Cells.CellArea area = link.Area;
-                            Aspose.Cells.Cell cell = ws.Cells[area.StartRow, area.StartColumn];
                             // Hyperlink addresses keep spaces as "%20", so both names are encoded
                             // the same way before comparing.
                             if (link.Address == item.OldName.Replace(" ", "%20")) link.Address = item.NewName.Replace(" ", "%20");
