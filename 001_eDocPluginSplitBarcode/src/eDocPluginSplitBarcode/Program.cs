@@ -33,8 +33,8 @@ namespace eDocPluginSplitBarcode
         private static bool _csvHeader { get; set; }
         private static bool _xlsxHeader { get; set; }
         private static string RealOutFolder { get; set; }
-        private static string _outFolder2 { get; set; }
-        private static string _dataFolder2 { get; set; }
+        private static string _redirectedOutFolder { get; set; }
+        private static string _redirectedDataFolder { get; set; }
         private static string RealOutDataFolder { get; set; }
         private static string _pdfPath { get; set; }
         private static List<CorrectedOutNames> _list = new List<CorrectedOutNames>();
@@ -701,23 +701,23 @@ namespace eDocPluginSplitBarcode
                         else if (ext == ".xlsx")
                         {
                             // Open the new and the existing Excel files.
-                            Workbook wb1 = new Workbook(inFile);
-                            Workbook wb2 = new Workbook(outFile);
+                            Workbook wbNew = new Workbook(inFile);
+                            Workbook wbExisting = new Workbook(outFile);
 
                             Workbook wbResult = new Workbook();
-                            wbResult.Worksheets[0].Name = wb1.Worksheets[0].Name;
+                            wbResult.Worksheets[0].Name = wbNew.Worksheets[0].Name;
                             Aspose.Cells.Worksheet wsResult = wbResult.Worksheets[0];
 
                             //First worksheet copy
                             int rowCount = 0;
-                            Aspose.Cells.Range range = wb2.Worksheets[0].Cells.MaxDisplayRange;
+                            Aspose.Cells.Range range = wbExisting.Worksheets[0].Cells.MaxDisplayRange;
 
                             // Existing rows are placed first. The new sheet's rows start right
                             // below them, at index rowCount.
                             wsResult.Cells.CreateRange(range.FirstRow, range.FirstColumn, range.RowCount, range.ColumnCount).Copy(range);
                             rowCount += range.RowCount;
                             //Second worksheet copy
-                            Aspose.Cells.Worksheet ws = wb1.Worksheets[0];
+                            Aspose.Cells.Worksheet ws = wbNew.Worksheets[0];
                             range = ws.Cells.MaxDisplayRange;
                             if (xlsxHeader)
                             {
@@ -912,16 +912,16 @@ namespace eDocPluginSplitBarcode
                 // still happens there. Example: "C:\Out\%barcode%" becomes "<temp>\out\%barcode%"
                 // and "C:\Out\" is remembered for copying later.
                 RealOutFolder = outFolder;
-                outFolder = _outFolder2 = outFolder.Contains("%") ? Path.Combine(_tempSplitOutFolder, outFolder.Substring(outFolder.IndexOf("%"))) : _tempSplitOutFolder;
+                outFolder = _redirectedOutFolder = outFolder.Contains("%") ? Path.Combine(_tempSplitOutFolder, outFolder.Substring(outFolder.IndexOf("%"))) : _tempSplitOutFolder;
                 RealOutDataFolder = dataFolder;
-                dataFolder = _dataFolder2 = dataFolder.Contains("%") ? Path.Combine(_tempSplitDataFolder, dataFolder.Substring(dataFolder.IndexOf("%"))) : _tempSplitDataFolder;
+                dataFolder = _redirectedDataFolder = dataFolder.Contains("%") ? Path.Combine(_tempSplitDataFolder, dataFolder.Substring(dataFolder.IndexOf("%"))) : _tempSplitDataFolder;
             }
             else
             {
                 // Later callbacks reuse the redirected folders from the first call, because the
                 // incoming values are the real ones again and would bypass the temp folders.
-                outFolder = _outFolder2;
-                dataFolder = _dataFolder2;
+                outFolder = _redirectedOutFolder;
+                dataFolder = _redirectedDataFolder;
             }
             application = eDocPluginSplitBarcode.Properties.Resources.AppName;
             producer = eDocPluginSplitBarcode.Properties.Resources.AppName + " - www.example-vendor.example";
