@@ -528,18 +528,18 @@ namespace eDocPluginSplitBarcode
             var files = Directory.GetFiles(tempSplitOutFolder, "*.*", SearchOption.AllDirectories);
             foreach (var tempoutfile in files)
             {
-                string destfolder = "";
+                string destFile = "";
 
                 // With a '%' placeholder, the temp root plus subfolder is swapped for the real
                 // folder text before the '%', which keeps the expanded subfolders. Example:
                 // "<temp>\out\A\x.pdf" with outDir "C:\Out\%b%" gives "C:\Out\\A\x.pdf". Without a
                 // placeholder the file goes flat into outDir.
                 if (outDir.Contains('%'))
-                    destfolder = tempoutfile.Replace(Path.Combine(tempFolder, subfolder), outDir.Substring(0, outDir.IndexOf('%')));
+                    destFile = tempoutfile.Replace(Path.Combine(tempFolder, subfolder), outDir.Substring(0, outDir.IndexOf('%')));
                 else
-                    destfolder = Path.Combine(outDir, Path.GetFileName(tempoutfile));
+                    destFile = Path.Combine(outDir, Path.GetFileName(tempoutfile));
 
-                TryCreateDirectory(Path.GetDirectoryName(destfolder), true, true);
+                TryCreateDirectory(Path.GetDirectoryName(destFile), true, true);
 
                 string msg = "";
                 // Data files have their references rewritten before copying, using _list. That
@@ -547,14 +547,14 @@ namespace eDocPluginSplitBarcode
                 // copied before the "data" folder.
                 if (subfolder == "data")
                 {
-                    CorrectFile(_pdfPath, tempFolder, tempoutfile, destfolder, _list);
+                    CorrectFile(_pdfPath, tempFolder, tempoutfile, destFile, _list);
                     // Mode 2 merges into an existing target file, mode 1 overwrites it. XML data
                     // is always overwritten, even in single data file mode, because it has no
                     // merge branch.
-                    msg = CopyFile(tempoutfile, destfolder, _isSingleDataFile && Path.GetExtension(tempoutfile).ToLower() != ".xml" ? 2 : 1, _csvExt, _csvHeader, _xlsxHeader, ref _list);
+                    msg = CopyFile(tempoutfile, destFile, _isSingleDataFile && Path.GetExtension(tempoutfile).ToLower() != ".xml" ? 2 : 1, _csvExt, _csvHeader, _xlsxHeader, ref _list);
                 }
                 else
-                    msg = CopyFile(tempoutfile, destfolder, _actionIfOutPdfExists, _csvExt, _csvHeader, _xlsxHeader, ref _list);
+                    msg = CopyFile(tempoutfile, destFile, _actionIfOutPdfExists, _csvExt, _csvHeader, _xlsxHeader, ref _list);
 
                 // The first failed copy stops the whole folder copy. The exception goes to
                 // SplitPDF's handler and the temp folder is still deleted.
@@ -871,7 +871,7 @@ namespace eDocPluginSplitBarcode
             error = compressor.Errors.ToString();
             if (pp == 0)
             {
-                if (IsCompressionNeeded(ref compressor, ref rez))
+                if (HasCompressionErrors(ref compressor, ref rez))
                 {
                     foreach (var item in compressor.Errors)
                     {
@@ -893,7 +893,7 @@ namespace eDocPluginSplitBarcode
         /// <summary>
         /// Returns true when the compressor or its result reported anything at all.
         /// </summary>
-        private static bool IsCompressionNeeded(ref PDFCompressor compressor, ref PdfCompressionResult compressRez)
+        private static bool HasCompressionErrors(ref PDFCompressor compressor, ref PdfCompressionResult compressRez)
         {
             if (!compressor.Errors.Any() && String.IsNullOrWhiteSpace(compressRez.Error))
             {
@@ -946,16 +946,16 @@ namespace eDocPluginSplitBarcode
                 var profiles = processor.GetProfiles();
                 if (profiles != null)
                 {
-                    bool flag = false;
+                    bool exists = false;
                     foreach (string p in profiles)
                     {
                         if (p.ToLower() == profilename.ToLower())
                         {
-                            flag = true;
+                            exists = true;
                             break;
                         }
                     }
-                    if (!flag && !String.IsNullOrWhiteSpace(configParams.profilesFolder))
+                    if (!exists && !String.IsNullOrWhiteSpace(configParams.profilesFolder))
                     {
                         try
                         {
