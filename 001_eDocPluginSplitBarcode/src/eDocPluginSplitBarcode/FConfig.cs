@@ -120,7 +120,7 @@ namespace eDocPluginSplitBarcode
                     tb.Alignment = ToolStripItemAlignment.Right;
                     tb.ToolTipText = Resources.AboutApp;
                     ts.Items.Add(tb);
-                    ts.Items[tb.Name].Click += new EventHandler(this.FConfig_Click);
+                    ts.Items[tb.Name].Click += new EventHandler(this.buttonAbout_Click);
                 }
             }
 
@@ -160,7 +160,7 @@ namespace eDocPluginSplitBarcode
             {
                 if (o.GetType() == typeof(ToolStripComboBox))
                 {
-                    ((ToolStripComboBox)o).SelectedIndexChanged += Ccc_SelectedIndexChanged;
+                    ((ToolStripComboBox)o).SelectedIndexChanged += CmbProfiles_SelectedIndexChanged;
                 }
 
                 if (o.GetType() == typeof(ToolStripButton))
@@ -221,7 +221,7 @@ namespace eDocPluginSplitBarcode
             UpdateConverterApplicationData();
         }
 
-        private void FConfig_Click(object sender, EventArgs e)
+        private void buttonAbout_Click(object sender, EventArgs e)
         {
             Info info = new Info();
             info.ShowDialog();
@@ -231,7 +231,7 @@ namespace eDocPluginSplitBarcode
         /// Handlers are detached while another profile's settings load, so filling the controls
         /// does not store them as changes.
         /// </summary>
-        private void Ccc_SelectedIndexChanged(object sender, EventArgs e)
+        private void CmbProfiles_SelectedIndexChanged(object sender, EventArgs e)
         {
             chkCompress.CheckedChanged -= ChkCompress_CheckedChanged;
             cmbPDFCompressProfiles.SelectedIndexChanged -= CmbPDFCompressProfiles_SelectedIndexChanged;
@@ -514,7 +514,7 @@ namespace eDocPluginSplitBarcode
             return profiles;
         }
 
-        private void toolTip1_Popup(object sender, PopupEventArgs e)
+        private void toolTipMain_Popup(object sender, PopupEventArgs e)
         {
 
         }
@@ -623,7 +623,7 @@ namespace eDocPluginSplitBarcode
             // 
             // toolTipMain
             // 
-            this.toolTipMain.Popup += new System.Windows.Forms.PopupEventHandler(this.toolTip1_Popup);
+            this.toolTipMain.Popup += new System.Windows.Forms.PopupEventHandler(this.toolTipMain_Popup);
             // 
             // chkZipOutFiles
             // 
