@@ -62,7 +62,6 @@ namespace eDocPluginSplitBarcode
             string outFile = "";
             string titleArg = "";
             string eDocDataFolder = "";
-            string eDocInstallFolder = "";
             bool install = false;
             bool uninstall = false;
 
